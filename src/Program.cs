@@ -1,0 +1,18 @@
+using System;
+
+namespace MonsterApocalypse
+{
+#if WINDOWS || XBOX
+    public static class Program
+    {
+        [STAThread]
+        private static void Main()
+        {
+            using (GameWorld game = GameWorld.GetInstance)
+            {
+                game.Run();
+            }
+        }
+    }
+#endif
+}
