@@ -2,7 +2,7 @@ using System;
 
 namespace MonsterApocalypse
 {
-#if WINDOWS || XBOX
+#if WINDOWS || XBOX || LINUX
     public static class Program
     {
         [STAThread]
