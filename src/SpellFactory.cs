@@ -58,6 +58,8 @@ namespace MonsterApocalypse
                     // matching.
                     currentSpell = new Spell(Convert.ToInt32(rdr["Id"]), "Spells/" + Convert.ToString(rdr["Name"]), (Spell.SpellType)Enum.Parse(typeof(Spell.SpellType), Convert.ToString(rdr["Type"])), Convert.ToInt32(rdr["Damage"]), Convert.ToInt32(rdr["Speed"]), Convert.ToInt32(rdr["Firerate"]), 0);
                 }
+                rdr.Close();
+                Player.Spells.Add(currentSpell);
             }
         }
 
