@@ -36,9 +36,8 @@ namespace MonsterApocalypse
             // At 2 fps, 0.6 s elapsed gives index 1; at 1.0 s it reaches 2 and is reset below.
             currentAnimationIndex = (int)(timeElapsed * animationFPS);
 
-            // Equality only: a single frame long enough to skip past 2 leaves the index above the
-            // frame count.
-            if(currentAnimationIndex == frames)
+            // A single frame long enough to skip past 2 is reset too.
+            if(currentAnimationIndex >= frames)
             {
                 currentAnimationIndex = 0;
                 timeElapsed = 0;

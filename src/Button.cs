@@ -19,6 +19,7 @@ namespace MonsterApocalypse
         /// </summary>
         static MouseState oldState;
         static MouseState state;
+        static TimeSpan stateTime;
         Spell spell;
 
         public Button(Vector2 position, string spriteName, Microsoft.Xna.Framework.Content.ContentManager content) : base(position, spriteName, content)
@@ -40,6 +41,13 @@ namespace MonsterApocalypse
                 GameWorld.gameState = GameWorld.GameState.PauseMenu;
             }
 
+            // The first button updated in a frame keeps the last frame's state as the old one, so
+            // a press begun away from the buttons and then moved onto one is no click.
+            if (gameTime.TotalGameTime != stateTime)
+            {
+                oldState = state;
+                stateTime = gameTime.TotalGameTime;
+            }
             state = Mouse.GetState();
 
             // Drawing uses ElementCenter as origin, so the hit box starts at position minus that
@@ -127,9 +135,6 @@ namespace MonsterApocalypse
                             
                     }
                 }
-                // The old state is only stored while the mouse is over a button, so a press begun
-                // outside then moved over can count as a click.
-                oldState = state;
             }
             else
             {

@@ -145,8 +145,8 @@ namespace MonsterApocalypse
                         enemy.name = name;
                     }
                 }
+                return enemy;
             }
-            return enemy;
         }
     }
 }

@@ -321,17 +321,18 @@ namespace MonsterApocalypse
 
             }
 
-            // Spawn threads may be adding at this moment, so the merge takes the same lock.
+            // Spawn threads may be adding at this moment, so the merge and the clear take the same
+            // lock.
             lock (_lock)
             {
                 gameObjects.AddRange(addObject);
+                addObject.Clear();
             }
             GameStates();
 
             camera.Update(CameraPosition, map.Width, map.Height);
 
             HeadsUpDisplay.Update(gameTime);
-            addObject.Clear();
             base.Update(gameTime);
         }
 

@@ -1,6 +1,7 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
+using System;
 using System.Collections.Generic;
 
 namespace MonsterApocalypse
@@ -57,11 +58,11 @@ namespace MonsterApocalypse
                         else
                             collisionTiles.Add(new CollisionTiles(number, new Rectangle(x * size, y * size, size, size)));
 
-                        // Width and height are set from the last non-empty tile visited, whose x
-                        // is always the largest; for a 3-row, 4-column map with size 32 whose last
-                        // column is filled, Width is 128.
+                        // Width is set from the last non-empty tile visited, whose x is always the
+                        // largest, and height from the lowest one; for a 3-row, 4-column map with
+                        // size 32 whose last column is filled, Width is 128.
                         width = (x + 1) * size;
-                        height = (y + 1) * size;
+                        height = Math.Max(height, (y + 1) * size);
                     }
                 }
             }

@@ -74,16 +74,14 @@ namespace MonsterApocalypse
             GameWorld.GetInstance.UIElements.Add(new UIElement(new Vector2(GameWorld.ScreenWidth / 2, GameWorld.ScreenHeight / 2), "ShopPanel", GameWorld.GetInstance.Content));
             GameWorld.GetInstance.UIElements.Add(new Button(new Vector2(GameWorld.ScreenWidth / 2, 660), "NewWave", GameWorld.GetInstance.Content));
 
+            GameWorld.GetInstance._Shop.GetShop();
+
             // ShopText and Shop.Spells are filled row by row together, so index i names the same
             // spell in both.
             for (int i = 0; i < Shop.ShopText.Count; i++)
             {
                 GameWorld.GetInstance.UIElements.Add(new Button(new Vector2(800, 265 + (i * 38)), "Buy", Shop.Spells.ElementAt(i), GameWorld.GetInstance.Content));
             }
-
-            // GetShop runs after the buttons are built, so on the first visit ShopText may still
-            // be empty and no Buy buttons appear until the menu is rebuilt.
-            GameWorld.GetInstance._Shop.GetShop();
         }
 
         public void Start()

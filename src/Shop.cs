@@ -26,7 +26,7 @@ namespace MonsterApocalypse
                 {
                     connection.Open();
 
-                    SQLiteCommand command = connection.CreateCommand();
+                    using SQLiteCommand command = connection.CreateCommand();
                     command.CommandText =
                     @"Select spell.Id, spell.Name, spell.Damage, spell.Firerate, spell.Speed, spell.Type, shop.Price 
                                     from shop 
@@ -36,7 +36,7 @@ namespace MonsterApocalypse
                     command.Parameters.AddWithValue("@Id", GameWorld.GetInstance._Player.Id);
 
 
-                    SQLiteDataReader dataReader = command.ExecuteReader();
+                    using SQLiteDataReader dataReader = command.ExecuteReader();
 
                     while (dataReader.Read())
                     {

@@ -52,6 +52,12 @@ namespace MonsterApocalypse.Tests
             GameWorld.WaveSpawned = true;
             TestGame.Frames(2);
             Assert.Equal(GameWorld.GameState.Shop, GameWorld.gameState);
+            // The shop's first build, as after play on the game's first visit: unloaded and empty.
+            Shop.ShopLoaded = false;
+            Shop.ShopText.Clear();
+            Shop.Spells.Clear();
+            world.GameStates();
+            Assert.Equal(1 + 5, world.UIElements.OfType<Button>().Count());
             Assert.Equal(new[] { 200, 700, 1000, 1200, 1500 }, Shop.Spells.Select(s => s.Price));
             Assert.Equal("Arcane Orb  -  Arcane  -  10  -  2  -  550  -  $200", Shop.ShopText[0]);
 
